@@ -8,6 +8,7 @@ using AutoMate.Plugins.UI.WPF;
 using AutoMate.Plugins.UI.WPF.Controls;
 using AutoMate.Resources.Plugins.Cryptography;
 using AutoMate.Utilities.v10;
+using KeyContainer = AutoMate.Utilities.v10.KeyContainer;
 
 #endregion
 
