@@ -58,6 +58,9 @@ namespace AutoMate.Plugins.Cryptography.Binders.Cryptography
 
             foreach (var property in KeyRows())
             {
+                // Rows saved before and since removed must not come back.
+                foreach (var name in parameters.Keys.Where(k => k.StartsWith(property.Name + ".", StringComparison.Ordinal)).ToList())
+                    parameters.Remove(name);
                 var i = 0;
                 foreach (LegacyKey key in (IList)property.GetValue(this))
                 {
