@@ -22,7 +22,7 @@ namespace AutoMate.Plugins.Cryptography.Binders.Cryptography
             string text;
             foreach (var property in Values())
             {
-                if (!parameters.TryGetValue(property.Name, out text) || text == null)
+                if (!parameters.TryGetValue(property.Name, out text))
                     continue;
                 var type = property.PropertyType;
                 property.SetValue(this, type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
@@ -50,11 +50,7 @@ namespace AutoMate.Plugins.Cryptography.Binders.Cryptography
         public void Save(IDictionary<string, string> parameters, object pane)
         {
             foreach (var property in Values())
-            {
-                var value = property.GetValue(this);
-                if (value != null)
-                    parameters[property.Name] = Convert.ToString(value, CultureInfo.InvariantCulture);
-            }
+                parameters[property.Name] = Convert.ToString(property.GetValue(this), CultureInfo.InvariantCulture);
 
             foreach (var property in KeyRows())
             {
