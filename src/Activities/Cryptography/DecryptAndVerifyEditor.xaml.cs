@@ -27,9 +27,9 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
 		    signDataGrid.ShowPassphraseColumn = false;
             signDataGrid.ParentPropertyPane = this;
 
-            ActivityChanged += VerifyEditor_ActivityChanged;
-			ActivityChanging += VerifyEditor_ActivityChanging;
-            ActivityValidating += VerifyEditor_ActivityValidating;
+            ActivityChanged += DecryptAndVerifyEditor_ActivityChanged;
+			ActivityChanging += DecryptAndVerifyEditor_ActivityChanging;
+            ActivityValidating += DecryptAndVerifyEditor_ActivityValidating;
 		}
 
 	    public DecryptAndVerifyBinder Binder
@@ -42,7 +42,7 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
         /// Starts as invalid so every early return below leaves the step invalid; only passing all
         /// checks reaches the final assignment.
         /// </summary>
-        private void VerifyEditor_ActivityValidating(object sender, ActivityValidateEventArgs args)
+        private void DecryptAndVerifyEditor_ActivityValidating(object sender, ActivityValidateEventArgs args)
         {
             args.IsValid = false;
             // Fields are checked in on-screen order and stop at the first failure, so only one
@@ -80,13 +80,13 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
 		/// Copies the passphrase into the binder just before Save, so Save gets what is currently
 		/// typed in the box.
 		/// </summary>
-		private void VerifyEditor_ActivityChanging(object sender, ActivityChangingEventArgs args)
+		private void DecryptAndVerifyEditor_ActivityChanging(object sender, ActivityChangingEventArgs args)
 		{
 			Binder.Passphrase = txtPassphrase.Password;
 			Binder.Save(args.Parameters, this);
 		}
 
-		private void VerifyEditor_ActivityChanged(object sender, ActivityChangedEventArgs args)
+		private void DecryptAndVerifyEditor_ActivityChanged(object sender, ActivityChangedEventArgs args)
 		{
 			// Binder must be assigned first because every following line reads from it.
 			Binder = args.Binder as DecryptAndVerifyBinder;
@@ -166,12 +166,12 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
 
         private void keySelector_UserKeyHandlerSigner(List<KeyData> keys)
         {
-            Signer recipient;
+            Signer signer;
             foreach (var key in keys)
             {
-                recipient = new Signer();
-                recipient.KeyId = key.User;
-                Binder.SignersCollection.Add(recipient);
+                signer = new Signer();
+                signer.KeyId = key.User;
+                Binder.SignersCollection.Add(signer);
             }
         }
 
