@@ -77,7 +77,7 @@ namespace AutoMate.Plugins.Cryptography.UI.Controls
             {
                 DataGridCellInfo dataGridInfo = this.dataGrid.SelectedCells[0];
 
-                ((System.Collections.IList)this.dataGrid.ItemsSource).Remove(dataGridInfo.Item as LegacyKey);
+                ((System.Collections.IList)this.dataGrid.ItemsSource).Remove(dataGridInfo.Item);
             }
         }
 

@@ -125,7 +125,7 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
 
             KeySelector keySelector = new KeySelector(this.txtPublicKeyRing.Text, this.txtSecretKeyRing.Text, showSecretKeys, showPublicKeys);
 
-            keySelector.Owner = (Window)this.ActionWindow;
+            keySelector.Owner = this.ActionWindow;
             if (isRecipient)
                 keySelector.UserKeyHandler += new KeySelector.UserKeysHandler(keySelector_UserKeyHandlerRecipient);
             else

@@ -113,7 +113,7 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
 
             // Owning the dialog by the action window keeps it modal over that window.
             var form = new KeySelector(txtPublicKeyRing.Text, txtSecretKeyRing.Text, false, true);
-            form.Owner = (Window)ActionWindow;
+            form.Owner = ActionWindow;
             form.UserKeyHandler += keySelector_UserKeyHandler;
             form.UserKeyCancel += keySelector_UserKeyCancel;
             form.ShowDialog();
