@@ -112,11 +112,11 @@ namespace AutoMate.Plugins.Cryptography.UI.Activities.Cryptography
             if (!Validate(txtSecretKeyRing, System.IO.File.Exists(txtSecretKeyRing.Text), R.ErrorCryptographyMissingSecretKeyRing)) return;
 
             // Owning the dialog by the action window keeps it modal over that window.
-            var form = new KeySelector(txtPublicKeyRing.Text, txtSecretKeyRing.Text, false, true);
-            form.Owner = ActionWindow;
-            form.UserKeyHandler += keySelector_UserKeyHandler;
-            form.UserKeyCancel += keySelector_UserKeyCancel;
-            form.ShowDialog();
+            var keySelector = new KeySelector(txtPublicKeyRing.Text, txtSecretKeyRing.Text, false, true);
+            keySelector.Owner = ActionWindow;
+            keySelector.UserKeyHandler += keySelector_UserKeyHandler;
+            keySelector.UserKeyCancel += keySelector_UserKeyCancel;
+            keySelector.ShowDialog();
         }
 
         private void keySelector_UserKeyCancel(object sender)
